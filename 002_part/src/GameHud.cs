@@ -1118,6 +1118,15 @@ public class GameHud : MonoBehaviour {
 		case Panels.SpinnerPanel:
 			spinnerManager.gameObject.SetActiveRecursively(false);
 			break;
+		case Panels.StatsPanel:
+			statsPanel.gameObject.SetActiveRecursively(false);
+			break;
+		case Panels.OptionsPanel:
+			optionsPanel.gameObject.SetActiveRecursively(false);
+			break;
+		case Panels.ResurrectPanel:
+			resurrectPanel.gameObject.SetActiveRecursively(false);
+			break;
 		default:
 			break;
 		}
@@ -1322,8 +1331,7 @@ public class GameHud : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The same rule with a default of 15 runs. The blocking flag is written to PlayerPrefs but
-	/// read from KeychainPrefs, so the two flags are separate.
+	/// The same rule with a default of 15 runs, blocked by its own KeychainPrefs flag.
 	/// </summary>
 	public bool CheckAndShowStoreStuffDialog() {
 		int itemsToBuyCount = StoreManager.instance.HowManyBuyable();
@@ -1342,7 +1350,7 @@ public class GameHud : MonoBehaviour {
 				});
 				PlayerPrefs.SetInt("RunsSinceStore", 0);
 				PlayerPrefs.SetInt("HasSeenStoreDiag", 1);
-				PlayerPrefs.SetInt("hasSeenDailyForceToStore", 1);
+				KeychainPrefs.SetInt("hasSeenDailyForceToStore", 1);
 				return true;
 			}
 		}
@@ -1610,6 +1618,7 @@ public class GameHud : MonoBehaviour {
 		hideGuiButton.isEnabled = false;
 		hideGuiButton.gameObject.active = false;
 		hideGuiText.gameObject.active = false;
+		BeginPlaying();
 	}
 	
 	/// <summary>

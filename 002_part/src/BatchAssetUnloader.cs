@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BatchAssetUnloader : Singleton<BatchAssetUnloader>
+{
+	public void UnloadUnusedAssets()
+	{
+		Resources.UnloadUnusedAssets();
+	}
+}

@@ -1,0 +1,5 @@
+public class ConsumableItem : StoreItem
+{
+	public InventoryManager.ComsumableType consumableType;
+	public int numberOfConsumables;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameOverAdRunner : MonoBehaviour
+{
+	public bool Running { get; set; }
+}

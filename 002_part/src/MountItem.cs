@@ -1,0 +1,5 @@
+public class MountItem : StoreItem
+{
+	public PowerupManager.PowerupType mountType;
+	public UpgradeItem mountUpgrade;
+}

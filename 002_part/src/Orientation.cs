@@ -1,0 +1,1 @@
+public enum Orientation { NORTH, EAST, SOUTH, WEST }

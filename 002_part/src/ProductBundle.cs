@@ -1,0 +1,5 @@
+public class ProductBundle : StoreItem
+{
+	public int premiumCurrencyAmount;
+	public int softCurrencyAmount;
+}

@@ -1,0 +1,1 @@
+public enum TileSet { Road, Yard, Roof }

@@ -1,0 +1,5 @@
+public interface TileStateController
+{
+	void OnPoolRemoval();
+	void OnPoolReturn();
+}

@@ -1,0 +1,1 @@
+public enum TileType { Straight, Corner }
