@@ -218,7 +218,7 @@ public static class Scene
 		return hud;
 	}
 
-	/// <summary>The active object of that name, or whose path ends with it ("storePopup/storeCloseButton").</summary>
+	/// <summary>The active object of that name, or whose path ends with it ("panelParentRoot/storeCloseButton").</summary>
 	public static GameObject Find(string name)
 	{
 		return Engine.AllObjects().FirstOrDefault(go => go.activeInHierarchy && (go.name == name || Path(go).EndsWith("/" + name)));
@@ -326,7 +326,7 @@ public static class Scene
 				foreach (Component c in go.GetComponents<Component>())
 					foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 					{
-						bool serialized = f.IsPublic ? !f.IsDefined(typeof(HideInInspector)) && !f.IsNotSerialized : f.IsDefined(typeof(SerializeField));
+						bool serialized = f.IsPublic ? !f.IsDefined(typeof(HideInInspector)) : f.IsDefined(typeof(SerializeField));
 						if (!serialized || f.GetValue(c) is Object o && o || leftEmpty.Contains(c.GetType().Name + "." + f.Name)) continue;
 						Type t = f.FieldType;
 						if (t.IsArray) f.SetValue(c, f.GetValue(c) ?? Array.CreateInstance(t.GetElementType(), 0));
