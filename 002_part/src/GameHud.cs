@@ -1181,7 +1181,6 @@ public class GameHud : MonoBehaviour {
 		hideGuiButton.isEnabled = false;
 		hideGuiButton.gameObject.active = false;
 		hideGuiText.gameObject.active = false;		
-			pauseHandler.UnPause();
 		hideGuiButton.gameObject.active = false;
 		hideGuiText.gameObject.active = false;		
 	}
