@@ -18,12 +18,12 @@ public abstract class Game : IDisposable
 	protected static InventoryManager Inv => InventoryManager.instance;
 	protected string Log => log.ToString();
 
-	protected void Load(string platform = "Google", bool keepSave = false)
+	protected void Load(string platform = "Google", bool keepSave = false, string chaser = "Default")
 	{
 		if (!keepSave) dirs.Add(Directory.CreateDirectory(dir = Path.Combine(Path.GetTempPath(), "gt-" + Guid.NewGuid().ToString("N"))).FullName);
 		Environment.SetEnvironmentVariable("PLAYER_DATA_PATH", dir);
 		Console.SetOut(log);
-		Scene.Load(platform);
+		Scene.Load(platform, chaser);
 		Engine.Step();
 	}
 

@@ -25,17 +25,22 @@ public class Jobs : Game
 		Assert.Contains("AdsEvent Session Started", Log);
 	}
 
-	[Theory, InlineData("mainMenuPlayButton"), InlineData("M_PlayBttn")]
-	public void PlayRunsTheIntroIntoTheGameHud(string button)
+	[Theory]
+	[InlineData("mainMenuPlayButton", "Default", "09SndVO_MaleChaser_taunt9")]
+	[InlineData("M_PlayBttn", "Default", "09SndVO_MaleChaser_taunt9")]
+	[InlineData("mainMenuPlayButton", "Zombie", "SndGame_DoorCrash")]
+	[InlineData("mainMenuPlayButton", "Gnome", "SndGame_GnomeCheer")]
+	public void PlayRunsTheIntroIntoTheGameHud(string button, string chaser, string introSound)
 	{
-		Load();
+		Load(chaser: chaser);
 		Play(button);
 		Assert.True(Ui.gameObject.activeInHierarchy);
 		Assert.Equal(1.5f, Time.timeScale);
 		Assert.False(Hud.inMainMenu);
 		Assert.False(Shown("mainMenuPanel"));
-		Assert.Contains("09SndVO_MaleChaser_taunt9", Log);
-		Assert.Equal(1, KeychainPrefs.GetInt("SeenLongMaleIntro"));
+		Assert.Contains("[sound] " + introSound, Log);
+		Assert.Equal(chaser == "Default" ? 1 : 0, KeychainPrefs.GetInt("SeenLongMaleIntro"));
+		Assert.Equal(chaser == "Zombie" ? 1 : 0, KeychainPrefs.GetInt("SeenLongZombieIntro"));
 	}
 
 	[Fact]
@@ -60,7 +65,7 @@ public class Jobs : Game
 		Assert.Equal(0f, Ui.scoreProgBar.fillAmount);
 		Assert.Equal((((int)Player.Distance + 500) * 12 + 600 * 12) * 2 + "", Ui.scoreText.text);
 		Assert.Equal(new[] { true, false, false, false }, Icons());
-		Assert.Contains("Sounds/Game/SndGame_CoinMeterFull", Log);
+		Assert.Contains("[sound] SndGame_CoinMeterFull", Log);
 	}
 
 	[Fact]
@@ -88,11 +93,12 @@ public class Jobs : Game
 		Assert.True(Ui.gameObject.activeInHierarchy);
 		Engine.Run(0.5f);
 		Assert.True(Player.Distance > distance);
-		Assert.Equal(4, Regex.Matches(Log, "SndGUI_Count").Count);
+		Assert.Equal(4, Regex.Matches(Log, @"\[sound\] SndGUI_Count").Count);
 	}
 
 	[Theory]
 	[InlineData("pauseMainMenuButton", "Quit Current Game?", true, 60)]
+	[InlineData("P_MainMenu", "Quit Current Game?", false, 50)]
 	[InlineData("pauseRetryButton", "Restart Game?", false, 50)]
 	public void LeavingFromPauseTurnsGemsIntoCoins(string button, string title, bool tricycle, int coins)
 	{
@@ -108,7 +114,7 @@ public class Jobs : Game
 		Engine.Run(1.2f);
 		Assert.Equal(coins, Coins);
 		Assert.Equal(1, KeychainPrefs.GetInt("GamesPlayed"));
-		if (button == "pauseMainMenuButton")
+		if (title == "Quit Current Game?")
 		{
 			Assert.True(Hud.inMainMenu && Shown("mainMenuPanel"));
 			Assert.False(Ui.gameObject.activeInHierarchy);
@@ -139,14 +145,17 @@ public class Jobs : Game
 		Assert.Equal(score, Hud.gameOverScript.bestScoreText.text);
 		Assert.True(Hud.gameOverScript.newHSText.gameObject.activeInHierarchy);
 		Assert.False(Hud.startGame || Hud.mainMenuPlayButton.isEnabled);
+		Assert.Equal((7, 1), (Coins, KeychainPrefs.GetInt("GamesPlayed")));
 		Engine.Run(2.5f);
 		Assert.True(Hud.inMainMenu && Shown("mainMenuPanel") && Hud.mainMenuPlayButton.isEnabled);
+		Assert.True(Hud.gameOverScript.newHSText.gameObject.activeInHierarchy);
 		Assert.False(Ui.gameObject.activeInHierarchy);
 		Play();
 		Player.runSpeed = 0;
 		Gems(1);
 		Engine.Run(0.2f);
 		Hud.GameOver(null);
+		Engine.Run(0.5f);
 		Assert.Equal((score, "60", 7), (PlayerPrefs.GetInt("HighScore").ToString(), Hud.gameOverScript.scoreText.text, PlayerPrefs.GetInt("BananaScore")));
 		Assert.Equal(score, Hud.gameOverScript.bestScoreText.text);
 		Assert.False(Hud.gameOverScript.newHSText.gameObject.activeInHierarchy);
@@ -172,20 +181,22 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void NudgeDialogsComeAfterTheConfiguredRunCounts()
+	public void GameOversBringTheSpinNudgeThenTheStoreNudge()
 	{
 		Load();
 		Engine.Run(1.1f);
 		Inv.AddItemCount(InventoryManager.ComsumableType.Spins, 1, InventoryManager.TransactionType.Earned);
 		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 1000, InventoryManager.TransactionType.Earned);
-		SpinnerManager.GetInstance.CalculateConsumables();
-		Assert.Equal(new[] { false, false, true, false }, Enumerable.Range(0, 4).Select(_ => Hud.CheckAndShowSpinAwardedDialog()));
-		Assert.Equal("Free Spin To Win", Hud.dialog.titleLabel.text);
+		Func<string> gameOver = () => {
+			Scene.Find("GUICamera").SendMessage("GameOver");
+			Engine.Run(0.3f);
+			return Shown("dialog") ? Hud.dialog.titleLabel.text : "";
+		};
+		Assert.Equal(new[] { "", "", "Free Spin To Win" }, Enumerable.Range(0, 3).Select(_ => gameOver()));
 		Assert.True(Scene.Click("dialogOkButton"));
 		Engine.Run(0.6f);
 		Assert.True(Shown("spinnerManager"));
-		Assert.Equal(Enumerable.Range(1, 11).Select(i => i == 10), Enumerable.Range(0, 11).Select(_ => Hud.CheckAndShowStoreStuffDialog()));
-		Assert.Equal("You Can Buy Stuff!", Hud.dialog.titleLabel.text);
+		Assert.Equal(Enumerable.Range(4, 8).Select(i => i == 11 ? "You Can Buy Stuff!" : ""), Enumerable.Range(4, 8).Select(_ => gameOver()));
 		Assert.True(Scene.Click("dialogOkButton"));
 		Assert.True(Shown("storePopup/panelParentRoot"));
 	}
@@ -352,10 +363,11 @@ public class Jobs : Game
 		}
 		model.SendMessage("PelicanEvent");
 		model.SendMessage("PogoStart");
-		Func<string, string> variants = name => string.Concat(Regex.Matches(Log, "Sound not found: Sounds/Game/SndGame_" + name + @"(\d)").Select(m => m.Groups[1].Value).Distinct().OrderBy(v => v));
+		Func<string, string> variants = name => string.Concat(Regex.Matches(Log, @"\[sound\] SndGame_" + name + @"(\d)").Select(m => m.Groups[1].Value).Distinct().OrderBy(v => v));
 		Assert.Equal("123", variants("Footstep"));
 		Assert.Equal("12", variants("PaintCanStep"));
-		Assert.Contains("Sound not found: Sounds/Game/SndGame_PelicanLoop", Log);
-		Assert.Contains("Sound not found: Sounds/Game/SndGame_Pogostick", Log);
+		Assert.Contains("[sound] SndGame_PelicanLoop volume 1 pitch 1 (loop)", Log);
+		Assert.Contains("[sound] SndGame_Pogostick", Log);
+		Assert.DoesNotContain("Sound not found", Log);
 	}
 }

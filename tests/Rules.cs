@@ -31,7 +31,7 @@ public class Rules : Game
 		Player.runSpeed = 0;
 		Gems(130);
 		Assert.Equal(0.3f, Ui.scoreProgBar.fillAmount, 4);
-		Hud.StartCoroutine(Hud.EmptyMeter());
+		Scene.Find("GUICamera").SendMessage("EmptyMeter", "true");
 		Gems(5);
 		Assert.Equal((130, 10), (Ui.GemTextNumber, Hud.multiplier));
 		Assert.Equal(new bool[4], Icons());
@@ -89,6 +89,11 @@ public class Rules : Game
 	public void ResumeRestoresAtLeastOnePointFive()
 	{
 		Load();
+		Engine.Broadcast("OnApplicationPause", true);
+		Assert.True(Scene.Click("pauseResumeButton"));
+		Engine.Run(6);
+		Assert.Equal(1.5f, Time.timeScale);
+		Play();
 		foreach (var (before, after) in new[] { (1f, 1.5f), (2f, 2f) })
 		{
 			Time.timeScale = before;
@@ -137,6 +142,8 @@ public class Rules : Game
 		Engine.Run(1.1f);
 		Assert.True(Scene.Click("resetButton"));
 		Assert.Equal((0, 0, 0), (Coins, KeychainPrefs.GetInt("GamesPlayed"), KeychainPrefs.GetInt("k")));
+		Hud.SaveGameQuitData(false);
+		Assert.Equal(1, KeychainPrefs.GetInt("GamesPlayed"));
 		Assert.Equal((500, 22), (PlayerPrefs.GetInt("HighScore"), PlayerPrefs.GetInt("RunsSinceStore")));
 		Assert.NotNull(Inv.GetCurrentlyEquipped(default));
 		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 1000, InventoryManager.TransactionType.Earned);
@@ -148,5 +155,20 @@ public class Rules : Game
 	{
 		Load(platform);
 		Assert.Equal((platform, key), (GameConstants.app_platform, GameConstants.FLURRY_ANDROID_KEY()));
+	}
+
+	[Fact]
+	public void PopupArrivingAsTheLastOneEndsIsShown()
+	{
+		Load();
+		Play();
+		System.Reflection.FieldInfo left = typeof(GameHud).GetField("untilDistanceDismiss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Hud.ShowText("one");
+		Assert.True(Until(() => (float)left.GetValue(Hud) == 0, 10));
+		Assert.True(Ui.distancePanel.gameObject.activeInHierarchy);
+		Hud.ShowText("two");
+		Engine.Run(1.5f);
+		Assert.True(Ui.distancePanel.gameObject.activeInHierarchy);
+		Assert.Equal("two", Ui.bonusText.text);
 	}
 }

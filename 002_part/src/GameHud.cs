@@ -466,7 +466,6 @@ public class GameHud : MonoBehaviour {
 	/// a 10 percent boost the player receives 220 coins.
 	/// </summary>
 	public void SaveGameQuitData(bool fromGameOver){
-		Debug.Log("Shouldn't I be called on game over?");
 		float ringsEarned = RingCollect.GetInstance.currRings;
 		
 		int ringsFromTricycle = 0;
@@ -675,6 +674,11 @@ public class GameHud : MonoBehaviour {
 								ResumeButtonOnClick();
 
 							}
+							if (P_MainMenu.HitTest(Input.mousePosition)){
+								Debug.Log("P_MainMenu");
+								MY_PauseScreen.active = false;
+								PauseMainMenuButtonOnClick();
+							}
 						}
 						
 						if (MY_GameOverScreen.active){
@@ -758,6 +762,7 @@ public class GameHud : MonoBehaviour {
 		NGUITools.SetActive(inGameHud.distancePanel.gameObject, false);
 		startGame = false;
 				
+		SaveGameQuitData(true);
 		PurgeSpinnerEquipment();
 			
 		GameOverDelay();
@@ -949,6 +954,7 @@ public class GameHud : MonoBehaviour {
 		inGameHud.bonusText.text = text;
 		if (inGameHud.distancePanel.gameObject.active) {
 			if (untilDistanceDismiss == 0) {
+				NGUITools.SetActive(inGameHud.distancePanel.gameObject, false);
 				StopCoroutine("PopupText");
 				StartCoroutine("PopupText", text);
 			} else if (untilDistanceDismiss < 20) {
@@ -1564,6 +1570,7 @@ public class GameHud : MonoBehaviour {
 		// Wipes all KeychainPrefs and then grants the starting coins and spins again. PlayerPrefs
 		// values such as HighScore are kept.
 		KeychainPrefs.DeleteAll();
+		gamesPlayed = 0;
 		InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Coins, GameConstants.START_COINS_AMOUNT, InventoryManager.TransactionType.Earned);
 		InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Spins, GameConstants.START_SPINS_AMOUNT, InventoryManager.TransactionType.Earned);
 		InventoryManager.instance.InitializeEquipped();

@@ -13,7 +13,7 @@ public class PauseHandler : MonoBehaviour
     private PlayerController player;
     public OpeningAnimation openingAnimation;
     public GameObject Countdown1, Countdown2, Countdown3;
-    private float timeScaleBeforePause;
+    private float timeScaleBeforePause = 1.5f;
     public UIButton retryButton;
     public UILabel retryText;
     public UIButton mainMenuButton;

@@ -7,8 +7,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		int platform = Array.IndexOf(args, "--platform");
-		Scene.Load(platform >= 0 && platform + 1 < args.Length ? args[platform + 1] : "Google");
+		Scene.Load(Option(args, "--platform", "Google"), Option(args, "--chaser", "Default"));
 		Engine.Step();
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null)
@@ -35,5 +34,11 @@ public static class Program
 		}
 		Engine.Broadcast("OnApplicationQuit");
 		PlayerPrefs.Save();
+	}
+
+	static string Option(string[] args, string name, string otherwise)
+	{
+		int at = Array.IndexOf(args, name);
+		return at >= 0 && at + 1 < args.Length ? args[at + 1] : otherwise;
 	}
 }

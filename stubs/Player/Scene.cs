@@ -17,8 +17,9 @@ public static class Scene
 
 	static Dictionary<FieldInfo, object> initialStatics;
 
-	/// <summary>Starts the player afresh (as a new process would) and loads the game's scene.</summary>
-	public static void Load(string platform = "Google")
+	/// <summary>Starts the player afresh (as a new process would) and loads the game's scene, with the chaser
+	/// of that scene: Default, Zombie (a default chaser in zombie form) or Gnome (a gnome herd).</summary>
+	public static void Load(string platform = "Google", string chaserKind = "Default")
 	{
 		Engine.Unload();
 		GamePlatform.app_platform = platform;
@@ -27,7 +28,7 @@ public static class Scene
 		GameConstants.app_platform = GamePlatform.app_platform;
 		UnityEngine.Random.seed = 0;
 		Engine.BeginLoad();
-		Build();
+		Build(chaserKind);
 		Engine.Activate();
 	}
 
@@ -50,7 +51,7 @@ public static class Scene
 				: entry.Value is ICollection list && list.Count == 0 ? Activator.CreateInstance(entry.Value.GetType()) : entry.Value);
 	}
 
-	static void Build()
+	static void Build(string chaserKind)
 	{
 		// Created first, so that the ad SDK's answers during the others' Awake find it by name.
 		Obj("NCAdsEventHandler", null, typeof(NCAdsEventHandler));
@@ -77,7 +78,9 @@ public static class Scene
 		Chaser chaser = Obj("Chaser", null, typeof(Chaser), typeof(Renderer)).GetComponent<Chaser>();
 		Clips(chaser.gameObject, "intro", 3f, "run", 1f, "chaserzombierun", 1f);
 		chaser.myRenderer = chaser.GetComponent<Renderer>();
-		chaser.defaultChaser = true;
+		chaser.defaultChaser = chaserKind != "Gnome";
+		chaser.zombieChaser = chaserKind == "Zombie";
+		chaser.gnomeHerd = chaserKind == "Gnome";
 		chaser.tauntSounds = new List<string>();
 		for (int i = 1; i <= 9; i++) chaser.tauntSounds.Add("Sounds/VO/Chaser/Male/Taunt/0" + i + "SndVO_MaleChaser_taunt" + i);
 		Clips(Obj("FatGuy", null, typeof(FatGuyScript), typeof(Renderer)), "startled", 1f);

@@ -147,16 +147,17 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // A message reaches every script on an active object that has a method of that name, private ones included.
+        // A message reaches every script on an active object that has a method of that name, private ones included;
+        // a method that returns IEnumerator runs as a coroutine.
         public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
             bool received = false;
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour && Engine.FindMethod(c.GetType(), methodName) != null)
+                if (c is MonoBehaviour b && Engine.FindMethod(c.GetType(), methodName) != null)
                 {
                     received = true;
-                    Engine.Call(c, methodName, value);
+                    if (Engine.Call(c, methodName, value) is IEnumerator routine) b.StartCoroutine(routine);
                 }
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
