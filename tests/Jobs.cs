@@ -47,9 +47,9 @@ public class Jobs : Game
 	public void RunHudShowsScoreGemsAndMeterBonus()
 	{
 		Load();
+		Inv.Equip(StoreManager.instance.GetProductList()["DoubleScoreMode"]);
 		Play();
 		Player.runSpeed = 0;
-		Hud.modeMultiplier = 2;
 		Gems(7);
 		Engine.Run(0.2f);
 		Assert.Equal(">   7", Get<UILabel>("gemText").text);
@@ -202,40 +202,54 @@ public class Jobs : Game
 	}
 
 	[Fact]
-	public void BuyingWithCoinsNeedsEnoughCoins()
+	public void StoreTapBuysWithEnoughCoinsThenOnlyEquips()
 	{
 		Load();
-		StoreItem girl = StoreManager.instance.GetProductList()["Girl"];
-		StoreManager.instance.purchaseAndEquipItem(girl, InventoryManager.PurchaseType.InGameCurrency);
+		OpenStore();
+		Assert.Equal("HotBlonde: 500 coins", Get<UILabel>("panelParentRoot/Girl").text);
+		Assert.True(Scene.Click("panelParentRoot/Girl"));
 		Assert.Contains("Not enough coins to buy Girl for 500", Log);
 		Assert.False(Inv.OwnsItem("Girl"));
-		StoreManager.instance.purchaseAndEquipItem(StoreManager.instance.GetProductList()["Mower"], InventoryManager.PurchaseType.RealMoney);
-		Assert.Contains("Real money purchase of Mower must go through InAppPurchaseManager", Log);
-		Assert.Equal("Default", Inv.GetCurrentlyEquipped(default).productKey);
-		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 600, InventoryManager.TransactionType.Earned);
-		Hud.BuyFemaleAndPlay();
-		Assert.Equal(100, Coins);
-		Assert.True(Inv.OwnsItem("Girl"));
-		Assert.Same(girl, Inv.GetCurrentlyEquipped(default));
+		Assert.Equal("Default", Player.currStreaker);
+		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 1200, InventoryManager.TransactionType.Earned);
+		Scene.Click("panelParentRoot/Girl");
+		Scene.Click("panelParentRoot/Girl");
+		Assert.Equal((700, 1), (Coins, Inv.GetItemCount("Girl")));
+		Assert.Same(StoreManager.instance.GetProductList()["Girl"], Inv.GetCurrentlyEquipped(default));
+		Assert.Equal("HotBlonde", Player.currStreaker);
+		Scene.Click("panelParentRoot/Mower");
+		Scene.Click("panelParentRoot/Mower");
+		Assert.Equal((100, 2), (Coins, Inv.GetItemCount("Mower")));
+		Assert.Equal(1 + 5, Regex.Matches(Log, @"\[sound\] SndGUI_button").Count);
+	}
+
+	void OpenStore()
+	{
+		Engine.Run(1.1f);
+		Assert.True(Scene.Click("mainMenuStoreButton"));
+		Engine.Step();
 	}
 
 	[Fact]
 	public void InAppPurchaseCancelsPaysOrIsRefusedOffline()
 	{
 		Load("Amazon");
-		var items = StoreManager.instance.GetProductList();
-		int paid = 0, cancelled = 0;
-		InAppPurchaseManager.instance.StartPurchase(items["CoinsPack"], () => paid++, () => cancelled++);
-		Assert.Equal((0, 1), (paid, cancelled));
+		OpenStore();
+		GameObject listed = Scene.Find("panelParentRoot/CoinsPack");
+		Assert.True(Scene.Click("panelParentRoot/CoinsPack"));
 		Assert.Contains("purchaseFailedEvent: no store here to pay for coins_pack", Log);
+		Assert.False(listed);
+		listed = Scene.Find("panelParentRoot/StarterBundle");
 		AmazonIAP.AnswerNextPurchasePaid("tok-7");
-		InAppPurchaseManager.instance.StartPurchase(items["StarterBundle"], () => paid++, () => cancelled++);
-		Assert.Equal((1, 1), (paid, cancelled));
+		Scene.Click("panelParentRoot/StarterBundle");
 		Assert.Contains("FLIP report Amazon purchase: product starter_bundle, receipt tok-7, values type 0 = 2000, type 1 = 20, user local-user", Log);
+		Assert.False(listed);
 		Load("Google");
-		InAppPurchaseManager.instance.StartPurchase(StoreManager.instance.GetProductList()["CoinsPack"], () => paid++, () => cancelled++);
-		Assert.Equal((1, 1), (paid, cancelled));
+		OpenStore();
+		listed = Scene.Find("panelParentRoot/CoinsPack");
+		Scene.Click("panelParentRoot/CoinsPack");
 		Assert.Contains("store is offline", Log);
+		Assert.True(listed);
 	}
 
 	[Fact]

@@ -34,14 +34,21 @@ public class StoreManager : MonoBehaviour
 			return;
 		}
 		InventoryManager inventory = InventoryManager.instance;
-		if (inventory.GetItemCount("Coins") < item.price) {
+		// An equippable item already owned is only equipped again.
+		bool owned = item.equippable && inventory.OwnsItem(item.productKey);
+		if (!owned && inventory.GetItemCount("Coins") < item.price) {
 			UtilScript.Log("Not enough coins to buy " + item.productKey + " for " + item.price);
 			return;
 		}
-		inventory.AddItemCount(InventoryManager.ComsumableType.Coins, -item.price, InventoryManager.TransactionType.Spent);
-		inventory.AddItemCount(item.productKey, 1, true);
+		if (!owned) {
+			inventory.AddItemCount(InventoryManager.ComsumableType.Coins, -item.price, InventoryManager.TransactionType.Spent);
+			inventory.AddItemCount(item.productKey, 1, true);
+		}
 		if (item.equippable) {
 			inventory.Equip(item);
+			if (item.equipType == EquipType.Streaker) {
+				PlayerController.GetInstance.LoadStreaker(false, true);
+			}
 		}
 	}
 

@@ -7,10 +7,10 @@ public class StorePopupManager : MonoBehaviour {
 	public delegate void Callback();
 	public Callback playButtonSoundDel, onFinishedLoading;
 	public GameObject panelParentRoot;
-	public UILabel storeItemsLabel;
 	public UIButton storeCloseButton;
 	string[] loadCategories;
 	float loadDelay;
+	List<GameObject> itemButtons = new List<GameObject>();
 
 	void Awake() {
 		UIButtonMessage m = storeCloseButton.gameObject.AddComponent<UIButtonMessage>();
@@ -36,16 +36,41 @@ public class StorePopupManager : MonoBehaviour {
 		while (Time.realtimeSinceStartup < until) {
 			yield return null;
 		}
-		string list = string.Empty;
+		foreach (GameObject old in itemButtons) {
+			Destroy(old);
+		}
+		itemButtons.Clear();
 		foreach (StoreItem item in StoreManager.instance.GetProductList().Values) {
 			if (loadCategories == null || System.Array.IndexOf(loadCategories, item.category) >= 0) {
-				list += item.productName + ": " + (item.usesInGameCurrency ? item.price + " coins" : InAppPurchaseManager.instance.GetPriceForProductID(item.appleProductId)) + "\n";
+				GameObject button = new GameObject(item.productKey);
+				button.transform.parent = panelParentRoot.transform;
+				button.AddComponent<UIButton>();
+				button.AddComponent<UILabel>().text = item.productName + ": " + (item.usesInGameCurrency ? item.price + " coins" : InAppPurchaseManager.instance.GetPriceForProductID(item.appleProductId));
+				UIButtonMessage m = button.AddComponent<UIButtonMessage>();
+				m.target = gameObject;
+				m.functionName = "ItemOnClick";
+				itemButtons.Add(button);
 			}
 		}
-		storeItemsLabel.text = list;
 		if (onFinishedLoading != null) {
 			onFinishedLoading();
 		}
+	}
+
+	void ItemOnClick(GameObject button) {
+		if (playButtonSoundDel != null) {
+			playButtonSoundDel();
+		}
+		StoreItem item = StoreManager.instance.GetProductList()[button.name];
+		if (item.usesInGameCurrency) {
+			StoreManager.instance.purchaseAndEquipItem(item, InventoryManager.PurchaseType.InGameCurrency);
+		} else {
+			InAppPurchaseManager.instance.StartPurchase(item, ReloadItems, ReloadItems, origin);
+		}
+	}
+
+	void ReloadItems() {
+		StartCoroutine("LoadItems");
 	}
 
 	public void KillLoad() {

@@ -213,9 +213,9 @@ public static class Scene
 		Group(hud, "dialog").SetActive(false);
 		foreach (string answer in new[] { "Yes", "No", "Ok" }) Group(hud.dialog, "dialog" + answer + "Button", "dialog" + answer + "Label");
 		Group(hud, "storePopup");
-		Group(hud.storePopup, "panelParentRoot", "storeItemsLabel", "storeCloseButton");
+		Group(hud.storePopup, "panelParentRoot", "storeCloseButton");
 		Group(hud, "inAppStorePopup");
-		Group(hud.inAppStorePopup, "panelParentRoot", "storeItemsLabel", "storeCloseButton");
+		Group(hud.inAppStorePopup, "panelParentRoot", "storeCloseButton");
 		Group(Add<CollectionManager>("CollectionManager", hud.transform), "collectionPanel", "collectionBackButton");
 		Group(Add<AchievementsManager>("AchievementsManager", hud.transform), "achievementsPanel", "achievementsBackButton");
 		return hud;
