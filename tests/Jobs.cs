@@ -384,4 +384,33 @@ public class Jobs : Game
 		Assert.Contains("[sound] SndGame_Pogostick", Log);
 		Assert.DoesNotContain("Sound not found", Log);
 	}
+
+	[Fact]
+	public void RunPlacesPowerupsAheadAndTheRunnerTakesThem()
+	{
+		Load();
+		Play();
+		var tiles = TileGenerator.GetInstance.tilesInUse;
+		ParticleEmitter sparkle = GemParticleManager.instance.GetComponent<ParticleEmitter>();
+		Assert.True(Until(() => tiles.Any(t => t.currentPowerUp), 30));
+		PowerupControl placed = tiles.First(t => t.currentPowerUp).currentPowerUp;
+		Assert.True(placed.transform.position.z > Player.transform.position.z && placed.myRenderer.enabled);
+		int emitted = sparkle.emitted;
+		Assert.True(Until(() => !placed.isBeingUsed, 5));
+		Assert.True(sparkle.emitted > emitted);
+		Assert.False(placed.myRenderer.enabled);
+		Transform tricycle = Get<PowerupControl>("Tricycle").powerUpAccessory1Instance.transform;
+		Assert.True(Until(() => tricycle.parent == Player.playerMasterJoint, 60));
+		Assert.True(Player.usedTricycle);
+		Assert.True(Until(() => tricycle.parent == TilePool.GetInstance.transform, 30));
+		Assert.True(Until(() => Player.bucksCollected > 0 && Inv.GetItemCount("Spins") > 0, 60));
+		Assert.Matches("FOUND\n\\d+ \\[|FREE\nSPIN", Ui.bonusText.text);
+		int bucks = Player.bucksCollected;
+		Gems(50);
+		Scene.Click("pauseButton");
+		Scene.Click("pauseMainMenuButton");
+		Scene.Click("dialogYesButton");
+		Engine.Run(1.2f);
+		Assert.Equal((55, bucks), (Coins, Inv.GetItemCount("Bucks")));
+	}
 }

@@ -25,6 +25,8 @@ public class PlayerController : Singleton<PlayerController>
 	public float RunDistance;
 	public float startDistance;
 	private int lastLevel;
+	private PowerupControl ride;
+	private float rideEnds;
 
 	public float Distance
 	{
@@ -43,11 +45,64 @@ public class PlayerController : Singleton<PlayerController>
 			float step = runSpeed * Time.deltaTime;
 			transform.Translate(0, 0, step);
 			RunDistance += step;
+			foreach (Tile tile in TileGenerator.GetInstance.tilesInUse)
+			{
+				if (tile.currentPowerUp && tile.currentPowerUp.transform.position.z <= transform.position.z)
+				{
+					TakePowerup(tile);
+				}
+			}
+		}
+		if (ride && Time.time >= rideEnds)
+		{
+			EndRide();
+		}
+	}
+
+	void TakePowerup(Tile tile)
+	{
+		PowerupControl powerup = tile.currentPowerUp;
+		powerup.RemoveFromScene(tile);
+		if (powerup.powerupType == PowerupManager.PowerupType.BucketOCash || powerup.powerupType == PowerupManager.PowerupType.WadOCash)
+		{
+			int bucks = powerup.powerupType == PowerupManager.PowerupType.BucketOCash ? 5 : 1;
+			bucksCollected += bucks;
+			GameHud.GetInstance.DisplayBucks(bucks);
+		}
+		else if (powerup.powerupType == PowerupManager.PowerupType.FreeSpin)
+		{
+			InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Spins, 1, InventoryManager.TransactionType.Earned);
+			GameHud.GetInstance.DisplaySpins();
+		}
+		else
+		{
+			EndRide();
+			ride = powerup;
+			rideEnds = Time.time + GameValues.TRICYCLE_DURATION;
+			powerup.Activate1(playerMasterJoint);
+			powerup.Activate2(playerMasterJoint);
+			powerup.PlayAnimation(powerup.animationPrefix + "ride");
+			if (powerup.powerupType == PowerupManager.PowerupType.Tricycle)
+			{
+				usedTricycle = true;
+			}
+		}
+	}
+
+	void EndRide()
+	{
+		if (ride)
+		{
+			ride.DetachFromStreaker(transform);
+			ride.StopAnimations();
+			ride.DeActivate();
+			ride = null;
 		}
 	}
 
 	public void Init()
 	{
+		EndRide();
 		RunDistance = 0;
 		startDistance = 0;
 		dead = false;

@@ -143,6 +143,7 @@ public static class Scene
 		// What the scene keeps hidden until the game shows it.
 		foreach (Component hidden in new Component[] { hud.tutorialText, hud.achievementsBackText, hud.adPanel })
 			hidden.gameObject.SetActive(false);
+		hud.adImage.enabled = false;
 		foreach (GameObject hidden in new[] { hud.adLoadingOverlay, hud.loadIcon, hud.collectionWonPanel, hud.subtitleBackground, hud.subtitleWhiteBox,
 			hud.subtitleChaserFace, hud.subtitleGirlfriendFace, hud.subtitleGnomeFace, hud.subtitleZombieFace })
 			hidden.SetActive(false);
@@ -151,6 +152,7 @@ public static class Scene
 	static PowerUpAccessory Accessory(string name, Transform parent)
 	{
 		PowerUpAccessory accessory = Obj(name, parent, typeof(PowerUpAccessory), typeof(Renderer)).GetComponent<PowerUpAccessory>();
+		accessory.myRenderer = accessory.GetComponent<Renderer>();
 		accessory.animatableObj = Obj(name + "Body", accessory.transform, typeof(Rigidbody), typeof(Collider), typeof(Animation));
 		Clips(accessory.animatableObj, "ride", 1f);
 		return accessory;
@@ -246,11 +248,12 @@ public static class Scene
 	{
 		StringBuilder text = new StringBuilder("time scale " + Time.timeScale + "\n");
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
-			foreach (Behaviour c in go.GetComponents<Behaviour>().Where(b => b.enabled))
+			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.enabled))
 			{
 				string shown = c is UILabel l ? "\"" + l.text.Replace("\n", " ") + "\"" : c is UIFilledSprite f ? "[fill " + f.fillAmount.ToString("0.00") + "]"
 					: c is UISprite s ? "[" + s.spriteName + "]" : c is UIButton b ? (b.isEnabled ? "(button)" : "(button, disabled)")
-					: c is GUITexture ? "(GUITexture)" : c is UIPanel ? "(panel)" : null;
+					: c is GUITexture ? "(GUITexture)" : c is UIPanel ? "(panel)" : c is ParticleEmitter e ? "[emitted " + e.emitted + "]"
+					: c is Renderer r && r.enabled ? "(drawn at z " + go.transform.position.z.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + ")" : null;
 				if (shown != null) text.Append(Path(go) + " " + shown + "\n");
 			}
 		return text.ToString();
