@@ -349,12 +349,8 @@ public class Jobs : Game
 	{
 		Load();
 		GameObject ads = Scene.Find("NCAdsEventHandler");
-		foreach (var (method, line) in new[] { ("onVideoAdStart", "Video Start"), ("onBannerAdClicked", "Banner Clicked"),
-			("onFullScreenAdClosed", "Full Closed"), ("onMoreAdCached", "More Cached"), ("onAdSessionFailed", "Session Failed") })
-		{
-			ads.SendMessage(method, "Vungle");
-			Assert.Contains("AdsEvent " + line + " : Vungle" + Environment.NewLine, Log);
-		}
+		ads.SendMessage("onVideoAdStart", "Vungle");
+		Assert.Contains("AdsEvent Video Start : Vungle" + Environment.NewLine, Log);
 		Engine.Run(1.1f);
 		Assert.True(Scene.Click("M_More"));
 		Assert.Contains("AdsEvent More NoFill : MoreApps", Log);

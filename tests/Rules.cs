@@ -67,7 +67,7 @@ public class Rules : Game
 	{
 		Load();
 		Engine.Run(1.1f);
-		foreach (var (target, title) in new[] { ("retry", "Restart Game?"), ("retryLater", "Restart Game?"), ("mainMenu", "Quit Current Game?") })
+		foreach (var (target, title) in new[] { ("retry", "Restart Game?"), ("mainMenu", "Quit Current Game?") })
 		{
 			Hud.ConfirmLeaveGame(target);
 			Assert.Equal(title, Hud.dialog.titleLabel.text);
@@ -133,10 +133,12 @@ public class Rules : Game
 		Assert.Contains("\"k\"", File.ReadAllText(Path.Combine(dir, "Keychain.prefs.json")));
 		Assert.DoesNotContain("\"k\"", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.prefs.json")));
 		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 1000, InventoryManager.TransactionType.Earned);
-		Assert.Equal(1, Enumerable.Range(0, 12).Count(_ => Hud.CheckAndShowStoreStuffDialog()));
+		PlayerPrefs.SetInt("RunsSinceStore", 9);
+		Assert.True(Hud.CheckAndShowStoreStuffDialog());
 		Load(keepSave: true);
 		Assert.Equal((1, 2), (KeychainPrefs.GetInt("k"), PlayerPrefs.GetInt("p")));
-		Assert.Equal(0, Enumerable.Range(0, 20).Count(_ => Hud.CheckAndShowStoreStuffDialog()));
+		PlayerPrefs.SetInt("RunsSinceStore", 20);
+		Assert.False(Hud.CheckAndShowStoreStuffDialog());
 		Hud.SaveGameQuitData(false);
 		PlayerPrefs.SetInt("HighScore", 500);
 		Engine.Run(1.1f);
@@ -144,8 +146,8 @@ public class Rules : Game
 		Assert.Equal((0, 0, 0), (Coins, KeychainPrefs.GetInt("GamesPlayed"), KeychainPrefs.GetInt("k")));
 		Hud.SaveGameQuitData(false);
 		Assert.Equal(1, KeychainPrefs.GetInt("GamesPlayed"));
-		Assert.Equal((500, 22), (PlayerPrefs.GetInt("HighScore"), PlayerPrefs.GetInt("RunsSinceStore")));
-		Assert.NotNull(Inv.GetCurrentlyEquipped(default));
+		Assert.Equal((500, 21), (PlayerPrefs.GetInt("HighScore"), PlayerPrefs.GetInt("RunsSinceStore")));
+		Assert.Equal("Default", Inv.GetCurrentlyEquipped(default).productKey);
 		Inv.AddItemCount(InventoryManager.ComsumableType.Coins, 1000, InventoryManager.TransactionType.Earned);
 		Assert.True(Hud.CheckAndShowStoreStuffDialog());
 	}

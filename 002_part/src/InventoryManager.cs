@@ -6,7 +6,7 @@ public class InventoryManager : MonoBehaviour
 	public enum UpgradeableType { TricycleUpgrade, MowerUpgrade }
 	public enum ComsumableType { Coins, Bucks, Spins }
 	public enum CurrencyType { Coins, Bucks }
-	public enum PurchaseType { InGameCurrency, RealMoney }
+	public enum PurchaseType { InGameCurrency }
 	public enum TransactionType { Earned, Spent }
 
 	public delegate void EquipChangeDelegate(StoreItem newItem);

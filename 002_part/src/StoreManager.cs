@@ -29,10 +29,6 @@ public class StoreManager : MonoBehaviour
 
 	public void purchaseAndEquipItem(StoreItem item, InventoryManager.PurchaseType type)
 	{
-		if (type != InventoryManager.PurchaseType.InGameCurrency) {
-			UtilScript.Log("Real money purchase of " + item.productKey + " must go through InAppPurchaseManager");
-			return;
-		}
 		InventoryManager inventory = InventoryManager.instance;
 		// An equippable item already owned is only equipped again.
 		bool owned = item.equippable && inventory.OwnsItem(item.productKey);

@@ -39,7 +39,7 @@ public class UIAnchor : Behaviour
 
 public class UIButtonMessage : MonoBehaviour
 {
-    public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+    public enum Trigger { OnClick }
 
     public GameObject target;
     public string functionName;
@@ -48,7 +48,7 @@ public class UIButtonMessage : MonoBehaviour
     void OnClick()
     {
         UIButton button = GetComponent<UIButton>();
-        if (enabled && trigger == Trigger.OnClick && (button == null || button.isEnabled))
+        if (enabled && (button == null || button.isEnabled))
             (target ? target : gameObject).SendMessage(functionName, gameObject);
     }
 }

@@ -30,7 +30,7 @@ public class AmazonIAPManager
 
 public static class AmazonIAP
 {
-    public static string userId = "local-user";
+    const string userId = "local-user";
     static bool sdkUp;
     static string paidToken;
 

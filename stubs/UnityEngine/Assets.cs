@@ -95,7 +95,6 @@ namespace UnityEngine
         public string name;
         public AnimationClip clip;
         public float speed = 1f;
-        internal bool playing;
         public float length { get { return clip ? clip.length : 0f; } }
         public static implicit operator bool(AnimationState s) { return s != null; }
     }
@@ -114,17 +113,9 @@ namespace UnityEngine
             if (!this.clip) this.clip = clip;
         }
         public void RemoveClip(AnimationClip clip) { states.RemoveAll(s => s.clip == clip); }
-        public bool Play(string name)
-        {
-            AnimationState state = this[name];
-            if (state == null) return false;
-            Stop();
-            state.playing = true;
-            return true;
-        }
+        public bool Play(string name) { return this[name] != null; }
         public void CrossFade(string name) { Play(name); }
-        public void Stop() { states.ForEach(s => s.playing = false); }
-        public bool IsPlaying(string name) { return this[name] != null && this[name].playing; }
+        public void Stop() { }
     }
 
     /// <summary>The device's speaker: a clip that plays prints one line.</summary>
@@ -171,13 +162,8 @@ namespace UnityEngine
         static void Set(string key, string value) { Values[key] = value; Save(); }
 
         public static int GetInt(string key, int defaultValue = 0) { return HasKey(key) ? int.Parse(Values[key], CultureInfo.InvariantCulture) : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return HasKey(key) ? float.Parse(Values[key], CultureInfo.InvariantCulture) : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return HasKey(key) ? Values[key] : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-        public static void SetString(string key, string value) { Set(key, value); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(Values)); }
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         // A force acts for one physics step of 0.02 s on a body of mass 1.
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            if (!isKinematic) velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * 0.02f : force;
+            if (!isKinematic) velocity += force * 0.02f;
         }
     }
 
@@ -31,10 +31,9 @@ namespace UnityEngine
     /// <summary>Counts what it emits.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
         public int emitted;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
         public void Emit(int count) { emitted += count; }
     }
 

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     public enum Space { World, Self }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force }
 
     public struct Vector3
     {

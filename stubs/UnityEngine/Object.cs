@@ -168,7 +168,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -194,7 +194,6 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public bool IsChildOf(Transform ancestor) { return this == ancestor || parentTransform != null && parentTransform.IsChildOf(ancestor); }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal IEnumerable<Transform> Descendants()
         {
