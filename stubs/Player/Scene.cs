@@ -248,7 +248,7 @@ public static class Scene
 	{
 		StringBuilder text = new StringBuilder("time scale " + Time.timeScale + "\n");
 		foreach (GameObject go in Engine.AllObjects().Where(g => g.activeInHierarchy))
-			foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.enabled))
+			foreach (Component c in go.GetComponents<Component>().Where(x => !(x is Behaviour b) || b.enabled))
 			{
 				string shown = c is UILabel l ? "\"" + l.text.Replace("\n", " ") + "\"" : c is UIFilledSprite f ? "[fill " + f.fillAmount.ToString("0.00") + "]"
 					: c is UISprite s ? "[" + s.spriteName + "]" : c is UIButton b ? (b.isEnabled ? "(button)" : "(button, disabled)")
