@@ -31,12 +31,11 @@ public class StoreManager : MonoBehaviour
 	{
 		InventoryManager inventory = InventoryManager.instance;
 		// An equippable item already owned is only equipped again.
-		bool owned = item.equippable && inventory.OwnsItem(item.productKey);
-		if (!owned && inventory.GetItemCount("Coins") < item.price) {
-			UtilScript.Log("Not enough coins to buy " + item.productKey + " for " + item.price);
-			return;
-		}
-		if (!owned) {
+		if (!(item.equippable && inventory.OwnsItem(item.productKey))) {
+			if (inventory.GetItemCount("Coins") < item.price) {
+				UtilScript.Log("Not enough coins to buy " + item.productKey + " for " + item.price);
+				return;
+			}
 			inventory.AddItemCount(InventoryManager.ComsumableType.Coins, -item.price, InventoryManager.TransactionType.Spent);
 			inventory.AddItemCount(item.productKey, 1, true);
 		}
