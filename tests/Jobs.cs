@@ -151,6 +151,7 @@ public class Jobs : Game
 		Assert.True(Hud.gameOverScript.newHSText.gameObject.activeInHierarchy);
 		Assert.False(Ui.gameObject.activeInHierarchy);
 		Play();
+		Assert.False(Shown("G_Restart") || Shown("G_MainMenu"));
 		Player.runSpeed = 0;
 		Gems(1);
 		Engine.Run(0.2f);
@@ -387,6 +388,7 @@ public class Jobs : Game
 		Load();
 		Play();
 		var tiles = TileGenerator.GetInstance.tilesInUse;
+		float cameraGap = Camera.main.transform.position.z - Player.transform.position.z;
 		ParticleEmitter sparkle = GemParticleManager.instance.GetComponent<ParticleEmitter>();
 		Assert.True(Until(() => tiles.Any(t => t.currentPowerUp), 30));
 		PowerupControl placed = tiles.First(t => t.currentPowerUp).currentPowerUp;
@@ -402,6 +404,7 @@ public class Jobs : Game
 		Assert.True(Until(() => Player.bucksCollected > 0 && Inv.GetItemCount("Spins") > 0, 60));
 		Assert.Matches("FOUND\n\\d+ \\[|FREE\nSPIN", Ui.bonusText.text);
 		int bucks = Player.bucksCollected;
+		Assert.Equal(cameraGap, Camera.main.transform.position.z - Player.transform.position.z, 3);
 		Gems(50);
 		Scene.Click("pauseButton");
 		Scene.Click("pauseMainMenuButton");

@@ -13,6 +13,15 @@ public class CameraArm : MonoBehaviour
 		instance = this;
 	}
 
+	void LateUpdate()
+	{
+		if (GameHud.GetInstance.startGame)
+		{
+			Vector3 runner = PlayerController.GetInstance.transform.position;
+			transform.position = new Vector3(runner.x, transform.position.y, runner.z);
+		}
+	}
+
 	public void SetCameraPositionRotation()
 	{
 		transform.position = PlayerController.GetInstance.transform.position;

@@ -1710,6 +1710,7 @@ public class GameHud : MonoBehaviour {
 			openingAnimation.PlayAnimation();
 		}
 		MY_MainMenu.active = false;
+		MY_GameOverScreen.active = false;
 		
 		mountSelected = null;
 		yield break;
