@@ -164,13 +164,18 @@ public class Rules : Game
 	{
 		Load();
 		Play();
+		Player.runSpeed = 0;
 		System.Reflection.FieldInfo left = typeof(GameHud).GetField("untilDistanceDismiss", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 		Hud.ShowText("one");
 		Assert.True(Until(() => (float)left.GetValue(Hud) == 0, 10));
 		Assert.True(Ui.distancePanel.gameObject.activeInHierarchy);
 		Hud.ShowText("two");
-		Engine.Run(1.5f);
+		Engine.Run(3f);
 		Assert.True(Ui.distancePanel.gameObject.activeInHierarchy);
 		Assert.Equal("two", Ui.bonusText.text);
+		Assert.True(Until(() => !Ui.distancePanel.gameObject.activeInHierarchy, 10));
+		Hud.ShowText("three");
+		Engine.Run(1f);
+		Assert.True(Ui.distancePanel.gameObject.activeInHierarchy);
 	}
 }

@@ -915,15 +915,15 @@ public class GameHud : MonoBehaviour {
 
 	public void DisplayDistance(int distance) {
 		soundManager.PlaySoundFromResources("Sounds/GUI/SndGUI_DistanceBell", SoundManager.SoundType.GameSounds, 1.0f, 1.0f, 0.0f);
-		StartCoroutine(PopupText(distance + "m"));
+		StartCoroutine("PopupText", distance + "m");
 	}
 
 	public void DisplayBucks(int bucks) {
-		StartCoroutine(PopupText("FOUND\n" + bucks + " ["));
+		StartCoroutine("PopupText", "FOUND\n" + bucks + " [");
 	}
 
 	public void DisplaySpins() {
-		StartCoroutine(PopupText("FREE\nSPIN"));
+		StartCoroutine("PopupText", "FREE\nSPIN");
 	}
 
 	/// <summary>
@@ -943,7 +943,7 @@ public class GameHud : MonoBehaviour {
 	}
 
 	public void ShowText(string text) {
-		StartCoroutine(PopupText(text));
+		StartCoroutine("PopupText", text);
 	}
 
 	/// <summary>

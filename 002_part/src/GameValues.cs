@@ -37,15 +37,13 @@ public static class GameValues
     public static GameOverAdsPlacement adsPlacement = GameOverAdsPlacement.Never;
 
     /// <summary>
-    /// Seconds since 1970-01-01, returned as a float.
+    /// Seconds since 1970-01-01, returned as a double.
     /// </summary>
-    public static float CurrentUnixTime()
+    public static double CurrentUnixTime()
     {
         // DateTime with no kind is compared directly against UtcNow, so the epoch is treated as
         // UTC.
         System.DateTime epochStart = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-        // As a float this keeps only about seven significant digits, so a value near 1.7 billion
-        // steps in units of about 128 seconds.
-        return (float)(System.DateTime.UtcNow - epochStart).TotalSeconds;
+        return (System.DateTime.UtcNow - epochStart).TotalSeconds;
     }
 }

@@ -23,9 +23,9 @@ public class ObjectFinder : MonoBehaviour
 
     void OnDestroy()
     {
-        // Removes the key whichever object holds it, so destroying a duplicate unregisters the
-        // original.
-        if (mapping.ContainsKey(myKey))
+        // Removes the key only when this object holds it, so destroying a duplicate keeps the
+        // original registered.
+        if (mapping.ContainsKey(myKey) && mapping[myKey] == gameObject)
         {
             mapping.Remove(myKey);
         }
