@@ -84,7 +84,7 @@ public class OpeningAnimation : MonoBehaviour
 
 	private int longIntroGirlfriendVOIndex = 2;
 
-	public int kkj;
+	public int introFrame;
 
 	public void Start()
 	{
@@ -96,7 +96,7 @@ public class OpeningAnimation : MonoBehaviour
 		player = playerScript.gameObject.transform;
 		soundManager = SoundManager.GetInstance;
 		pauseHandler = PauseHandler.GetInstance;
-		camArm = (FindObjectOfType(typeof(CameraArm)) as CameraArm);
+		camArm = FindObjectOfType(typeof(CameraArm)) as CameraArm;
 		if (!houseAnimation)
 		{
 			houseAnimation = ObjectFinder.mapping[ObjectFinder.ObjectName.HouseAnimation].GetComponent<Animation>();
@@ -139,10 +139,10 @@ public class OpeningAnimation : MonoBehaviour
 		girlSounds = new List<string>();
 		// Only clip names are kept; each is played later by its full resource path, so the list
 		// order is what the random index in PlayIntroVO selects from.
-		UnityEngine.Object[] array = Resources.LoadAll("Sounds/VO/GirlfriendStart", typeof(AudioClip));
-		for (int i = 0; i < array.Length; i++)
+		UnityEngine.Object[] clips = Resources.LoadAll("Sounds/VO/GirlfriendStart", typeof(AudioClip));
+		for (int i = 0; i < clips.Length; i++)
 		{
-			girlSounds.Add("Sounds/VO/GirlfriendStart/" + array[i].name);
+			girlSounds.Add("Sounds/VO/GirlfriendStart/" + clips[i].name);
 		}
 	}
 
@@ -187,7 +187,7 @@ public class OpeningAnimation : MonoBehaviour
 		chaser.rotation = zombieWaypoints[0].rotation;
 		chaserScript.myRenderer.enabled = true;
 		chaserScript.LoadAndPlayAnimation("chaserzombierun");
-		// These loops use unscaled-by-design Time.time, so each phase lasts 3 s, 0.3 s and 2 s of
+		// These loops run on Time.time, so each phase lasts 3 s, 0.3 s and 2 s of
 		// game time regardless of frame rate.
 		float startTime = Time.time;
 		while (Time.time - startTime < 3f)
@@ -244,7 +244,7 @@ public class OpeningAnimation : MonoBehaviour
 		playerScript.playingOpenAnim = true;
 		playerScript.BeforeIntro();
 		// Roughly a 10% chance, and only once the game has been started at least five times.
-		fatGuyActive = ((UnityEngine.Random.value < 0.1f && KeychainPrefs.GetInt("StartupCount") >= 5) ? true : false);
+		fatGuyActive = UnityEngine.Random.value < 0.1f && KeychainPrefs.GetInt("StartupCount") >= 5;
 		if (chaserScript.zombieChaser)
 		{
 			fatGuyActive = false;
@@ -338,40 +338,40 @@ public class OpeningAnimation : MonoBehaviour
 		chaserScript.RunAfterIntro();
 		float zoomSide = -1f;
 		float originalTime = Time.timeScale;
-		kkj = 0;
+		introFrame = 0;
 		// 160 scripted frames: time scale ramps from half to 1.0x over frames 0 to 60, the camera
 		// follows forward until 80, then turns; from 120 it closes in on mainCamPos.
-		while (kkj < 160)
+		while (introFrame < 160)
 		{
-			if (kkj < 61)
+			if (introFrame < 61)
 			{
-				// At kkj 0 this is half of originalTime, at kkj 60 exactly originalTime.
-				Time.timeScale = originalTime / 2f + (float)kkj / 120f * originalTime;
+				// At frame 0 this is half of originalTime, at frame 60 exactly originalTime.
+				Time.timeScale = originalTime / 2f + introFrame / 120f * originalTime;
 			}
-			if (kkj > 119)
+			if (introFrame > 119)
 			{
 				zoomSide = 1f;
-				if (kkj < 149)
+				if (introFrame < 149)
 				{
 					// Step size grows from 0 to about 0.35 units per frame between frames 120 and
 					// 148, then shrinks to 0 by 160.
-					mainCam.position = Vector3.MoveTowards(mainCam.position, mainCamPos.position, 0.47f * ((float)(kkj - 119) / 40f));
+					mainCam.position = Vector3.MoveTowards(mainCam.position, mainCamPos.position, 0.47f * ((introFrame - 119) / 40f));
 				}
 				else
 				{
-					mainCam.position = Vector3.MoveTowards(mainCam.position, mainCamPos.position, 0.47f * ((float)(160 - kkj) / 14f));
+					mainCam.position = Vector3.MoveTowards(mainCam.position, mainCamPos.position, 0.47f * ((160 - introFrame) / 14f));
 				}
 			}
-			if (kkj > 79)
+			if (introFrame > 79)
 			{
 				Quaternion temp = mainCam.rotation;
-				if (kkj < 139)
+				if (introFrame < 139)
 				{
-					temp.eulerAngles -= new Vector3(zoomSide * 0.8f, 4.7f * ((float)(kkj - 79) / 80f), 0f);
+					temp.eulerAngles -= new Vector3(zoomSide * 0.8f, 4.7f * ((introFrame - 79) / 80f), 0f);
 				}
 				else
 				{
-					temp.eulerAngles -= new Vector3(zoomSide * 0.8f, 4.7f * ((float)(160 - kkj) / 24f), 0f);
+					temp.eulerAngles -= new Vector3(zoomSide * 0.8f, 4.7f * ((160 - introFrame) / 24f), 0f);
 				}
 				mainCam.rotation = temp;
 				chaser.Translate(0f, 0f, 0.1f);
@@ -386,16 +386,16 @@ public class OpeningAnimation : MonoBehaviour
 			// plays the same path about twice as fast.
 			if (!skip)
 			{
-				if (kkj % 2 == 0)
+				if (introFrame % 2 == 0)
 				{
 					yield return new WaitForSeconds(0.01f);
 				}
 			}
-			else if (kkj % 4 == 0)
+			else if (introFrame % 4 == 0)
 			{
 				yield return new WaitForSeconds(0.01f);
 			}
-			kkj++;
+			introFrame++;
 		}
 		// Snaps to the exact target, since the stepped moves above are not guaranteed to land on
 		// it.
@@ -428,10 +428,10 @@ public class OpeningAnimation : MonoBehaviour
 		if (playing)
 		{
 			// Shadows behind z -6.4, inside the house, sit higher at y -1 than outside at y -1.45.
-			float y = (!(playerScript.playerMasterJoint.position.z < -6.4f)) ? (-1.45f) : (-1f);
+			float y = (playerScript.playerMasterJoint.position.z < -6.4f) ? -1f : -1.45f;
 			playerScript.blobShadowProjector.position = new Vector3(playerScript.playerMasterJoint.position.x, y, playerScript.playerMasterJoint.position.z);
 			playerScript.blobShadowProjector.renderer.enabled = true;
-			y = ((!(chaserMasterJoint.position.z < -6.4f)) ? (-1.45f) : (-1f));
+			y = (chaserMasterJoint.position.z < -6.4f) ? -1f : -1.45f;
 			chaserShadow.renderer.enabled = true;
 			chaserShadow.position = new Vector3(chaserMasterJoint.position.x, y, chaserMasterJoint.position.z);
 		}
@@ -619,11 +619,11 @@ public class OpeningAnimation : MonoBehaviour
 		}
 		// Clip lengths are divided by 0.75, which matches trigger clips played at 0.75 speed.
 		yield return new WaitForSeconds(animationTrigger["windowSmash"].length / 0.75f);
-		if ((bool)windowNotSmash)
+		if (windowNotSmash)
 		{
 			windowNotSmash.SetActiveRecursively(false);
 		}
-		if ((bool)windowSmash)
+		if (windowSmash)
 		{
 			windowSmash.SetActiveRecursively(true);
 		}
@@ -690,10 +690,10 @@ public class OpeningAnimation : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.6f * animationTime);
 		// The last argument sets the cheer pitch: 1 for a gnome herd, 0.3 otherwise.
-		float gnomeTime = SoundManager.GetInstance.PlaySoundFromResources("Sounds/Game/SndGame_GnomeCheer", SoundManager.SoundType.VO, 1f, (!chaserScript.gnomeHerd) ? 0.3f : 1f);
+		float gnomeTime = SoundManager.GetInstance.PlaySoundFromResources("Sounds/Game/SndGame_GnomeCheer", SoundManager.SoundType.VO, 1f, chaserScript.gnomeHerd ? 1f : 0.3f);
 		if (showSubtitles)
 		{
-			StartCoroutine(gameHud.ShowMessage((!chaserScript.gnomeHerd) ? "Haw haw hawwww..." : "He he he he he...", GameHud.ChaseFaceType.gnome, gnomeTime * Time.timeScale));
+			StartCoroutine(gameHud.ShowMessage(chaserScript.gnomeHerd ? "He he he he he..." : "Haw haw hawwww...", GameHud.ChaseFaceType.gnome, gnomeTime * Time.timeScale));
 		}
 		yield return new WaitForSeconds(gnomeTime * Time.timeScale);
 		soundManager.PlayMusic(gameHud.musicIntro, gameHud.musicLoop);
@@ -726,11 +726,11 @@ public class OpeningAnimation : MonoBehaviour
 			soundManager.CleanAllSources();
 		}
 		StartCoroutine(LoadAndResetHouseAnimation());
-		if ((bool)windowNotSmash)
+		if (windowNotSmash)
 		{
 			windowNotSmash.SetActiveRecursively(true);
 		}
-		if ((bool)windowSmash)
+		if (windowSmash)
 		{
 			windowSmash.SetActiveRecursively(false);
 		}
