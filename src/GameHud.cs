@@ -35,7 +35,7 @@ public class GameHud : MonoBehaviour {
 	int gameCount;
 	public GameObject startArea;
 	public float currScore = 0.0f;
-	float tempVal = 0.0f;
+	float meterFill = 0.0f;
 	float bonus = 0.0f;
 	int bonusValue = 600;
 	public UILabel bonusText;
@@ -179,113 +179,112 @@ public class GameHud : MonoBehaviour {
 		}
 		myInstance = this;
 		
-		UnityEngine.Object resource = null;
-		resource = Resources.Load("Prefabs/HudFull", typeof(GameObject));
+		UnityEngine.Object resource = Resources.Load("Prefabs/HudFull", typeof(GameObject));
 		
 		gameHud = Instantiate(resource) as GameObject;
 		
 		// The HUD prefab's first child must carry both InGameHUD and UIPanel; every later call to
 		// inGameHud or guiPanel depends on this.
-		var test = gameHud.transform.GetChild(0);
-		inGameHud = test.gameObject.GetComponent<InGameHUD>();
-		guiPanel = test.gameObject.GetComponent<UIPanel>();
+		var firstChild = gameHud.transform.GetChild(0);
+		inGameHud = firstChild.gameObject.GetComponent<InGameHUD>();
+		guiPanel = firstChild.gameObject.GetComponent<UIPanel>();
 		NGUITools.SetActive(inGameHud.distancePanel.gameObject, false);
 #region UI_BUTTON_SETUP
 		// Main Menu		
-		UIButtonMessage temp2 = mainMenuPlayButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
+		UIButtonMessage message = mainMenuPlayButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
 		// UIButtonMessage calls these methods by string name. A renamed method silently stops
 		// responding to its button.
-		temp2.functionName = "PlayButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message.functionName = "PlayButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 		
-		temp2 = mainMenuPlayButtonTV.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "PlayButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = mainMenuPlayButtonTV.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "PlayButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 		
-		temp2 = mainMenuStatsButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "StatsButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = mainMenuStatsButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "StatsButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
-		temp2 = mainMenuStoreButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "StoreButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = mainMenuStoreButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "StoreButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 		
-		temp2 = mainMenuSpinnerButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "SpinnerButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = mainMenuSpinnerButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "SpinnerButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
-		temp2 = mainMenuOptionsButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "OptionsButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = mainMenuOptionsButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "OptionsButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
 		// These three buttons are optional in the scene; the buttons before them are required, and
 		// a missing one throws here.
 		if (collectionButton) {
-			temp2 = collectionButton.gameObject.AddComponent<UIButtonMessage>();
-			temp2.target = gameObject;
-			temp2.functionName = "CollectionButtonOnClick";
-			temp2.trigger = UIButtonMessage.Trigger.OnClick;
+			message = collectionButton.gameObject.AddComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "CollectionButtonOnClick";
+			message.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		
 		if (achievementsButton) {
-			temp2 = achievementsButton.gameObject.AddComponent<UIButtonMessage>();
-			temp2.target = gameObject;
-			temp2.functionName = "AchievementsButtonOnClick";
-			temp2.trigger = UIButtonMessage.Trigger.OnClick;
+			message = achievementsButton.gameObject.AddComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "AchievementsButtonOnClick";
+			message.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 
 		if (resetButton) {
-			temp2 = resetButton.gameObject.AddComponent<UIButtonMessage>();
-			temp2.target = gameObject;
-			temp2.functionName = "ResetButtonOnClick";
-			temp2.trigger = UIButtonMessage.Trigger.OnClick;
+			message = resetButton.gameObject.AddComponent<UIButtonMessage>();
+			message.target = gameObject;
+			message.functionName = "ResetButtonOnClick";
+			message.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		
 
 		// Pause Screen
-		temp2 = pauseMainMenuButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "PauseMainMenuButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = pauseMainMenuButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "PauseMainMenuButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
-		temp2 = pauseResumeButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "ResumeButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = pauseResumeButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "ResumeButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
-		temp2 = pauseRetryButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "RestartButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = pauseRetryButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "RestartButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
 
-		temp2 = hideGuiButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "HideGUIButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;		
+		message = hideGuiButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "HideGUIButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;		
 
-		temp2 = inGameHud.pauseButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "PauseButtonOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;
+		message = inGameHud.pauseButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "PauseButtonOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;
 
-		temp2 = spinnerMainMenuButton.gameObject.AddComponent<UIButtonMessage>();
-		temp2.target = gameObject;
-		temp2.functionName = "ReturnToMainMenuOnClick";
-		temp2.trigger = UIButtonMessage.Trigger.OnClick;						
+		message = spinnerMainMenuButton.gameObject.AddComponent<UIButtonMessage>();
+		message.target = gameObject;
+		message.functionName = "ReturnToMainMenuOnClick";
+		message.trigger = UIButtonMessage.Trigger.OnClick;						
 #endregion		
 		
 		mainMenuPanel.gameObject.SetActiveRecursively(true);
 		
 		Input.multiTouchEnabled = false;
 		
-		gamesPlayed = KeychainPrefs.GetInt("GamesPlayed", 0);
+		gamesPlayed = KeychainPrefs.GetInt(GamesPlayedKey, 0);
 		quitFromPause = true;
 	}
 
@@ -474,13 +473,13 @@ public class GameHud : MonoBehaviour {
 			// is 0.5, which becomes 0, and that triggers the fallback.
 			ringsFromTricycle = (int)(ringsEarned * InventoryManager.instance.GetUpgradeValue(InventoryManager.UpgradeableType.TricycleUpgrade) / 100.0f);
 			if (ringsFromTricycle == 0){
-				float temp = 0.0f;
+				float defaultBoost = 0.0f;
 				foreach (StoreItem i in StoreManager.instance.GetProductList().Values) {
 					if (i.productKey.Contains("TricycleUpgrade") && i is UpgradeItem) {
-						temp = ((UpgradeItem) i).defaultBoost;
+						defaultBoost = ((UpgradeItem) i).defaultBoost;
 					}
 				}
-				ringsFromTricycle = (int)(ringsEarned * temp / 100.0f);
+				ringsFromTricycle = (int)(ringsEarned * defaultBoost / 100.0f);
 			}
 		}
 		KeychainPrefs.SetFloat("totalCollected",
@@ -489,7 +488,7 @@ public class GameHud : MonoBehaviour {
 		InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Coins, (int)(ringsEarned + ringsFromTricycle), InventoryManager.TransactionType.Earned);
 		InventoryManager.instance.AddItemCount(InventoryManager.ComsumableType.Bucks, player.bucksCollected, InventoryManager.TransactionType.Earned);
 		gamesPlayed++;
-		KeychainPrefs.SetInt("GamesPlayed", gamesPlayed);
+		KeychainPrefs.SetInt(GamesPlayedKey, gamesPlayed);
 		KeychainPrefs.Save();
 	}
 	
@@ -571,14 +570,14 @@ public class GameHud : MonoBehaviour {
 		// Score is whole metres plus five per gem, times the gem multiplier, plus banked bonus,
 		// all times the mode multiplier, then truncated to an int. With 100 m, 3 gems, multiplier
 		// 12, no bonus and mode 1.0 it gives (100 + 15) * 12 = 1380.
-		float temp = (int)((((int)player.Distance + 5.0f * ringCollect.currRings) * multiplier + bonus) * modeMultiplier);
+		float newScore = (int)((((int)player.Distance + 5.0f * ringCollect.currRings) * multiplier + bonus) * modeMultiplier);
 		
 		// The label and box are only rewritten when the score changes, because this runs ten times
 		// a second.
-		if (temp != currScore)
+		if (newScore != currScore)
 		{
-			inGameHud.scoreText.text = "" + temp;
-			currScore = temp;
+			inGameHud.scoreText.text = "" + newScore;
+			currScore = newScore;
 			
 			
 			// The score box widens by 0.05 per digit plus one digit of padding, so 1380 (4 digits)
@@ -711,7 +710,7 @@ public class GameHud : MonoBehaviour {
 			inGameHud.scoreProgBar.fillAmount = 0.0f;
 		}
 		
-		tempVal = 0.0f;
+		meterFill = 0.0f;
 		Bonus(bonusValue);
 		
 		if (bonusValue == 600){
@@ -902,13 +901,13 @@ public class GameHud : MonoBehaviour {
 		
 		// Fill is the gem count past the last meter offset, modulo 100, as a fraction of 1. With
 		// 230 gems and offset 30 it gives 0.0 and the meter wraps; with 245 it gives 0.15.
-		tempVal = (ringCollect.currRings - ringMeterOffset) % 100 / 100.0f;
+		meterFill = (ringCollect.currRings - ringMeterOffset) % 100 / 100.0f;
 		if (inGameHud.scoreProgBar) {
-			inGameHud.scoreProgBar.fillAmount = tempVal;
+			inGameHud.scoreProgBar.fillAmount = meterFill;
 		}
 		// A fill of exactly zero with gems above zero means the meter just filled up, so a bonus
 		// is paid. At zero gems nothing is paid.
-		if (ringCollect.currRings > 0 && tempVal == 0.0f) {
+		if (ringCollect.currRings > 0 && meterFill == 0.0f) {
 			ScoreBar();
 		}
 	}
@@ -1142,15 +1141,15 @@ public class GameHud : MonoBehaviour {
 		runsThisSession++;
 		SetNextAchievementText(true);
 		
-		int tempScore = PlayerPrefs.GetInt("HighScore", 0);
+		int highScore = PlayerPrefs.GetInt("HighScore", 0);
 		// The high score is parsed from the score label. This relies on the label holding only
 		// digits, as UpdateScoreText writes it.
-		if (int.Parse(inGameHud.scoreText.text) > tempScore) {
+		if (int.Parse(inGameHud.scoreText.text) > highScore) {
 			PlayerPrefs.SetInt("HighScore", int.Parse(inGameHud.scoreText.text));
 		}
 
-		int tempBanana = PlayerPrefs.GetInt("BananaScore", 0);
-		if (inGameHud.GemTextNumber > tempBanana) {
+		int bestGems = PlayerPrefs.GetInt("BananaScore", 0);
+		if (inGameHud.GemTextNumber > bestGems) {
 			PlayerPrefs.SetInt("BananaScore", inGameHud.GemTextNumber);
 		}
 		
@@ -1397,7 +1396,7 @@ public class GameHud : MonoBehaviour {
 				if (InventoryManager.instance.GetItemCount(mountItem.productKey) > 0
 					|| mountItem.mountUpgrade != null && mountItem.mountUpgrade.IsMaxed() 
 				) {
-					inventory.Add((MountItem)item);
+					inventory.Add(mountItem);
 				}
 			}
 		}
@@ -1598,7 +1597,7 @@ public class GameHud : MonoBehaviour {
 			if (tileGenerator.tutorialActive) {
 				if (null == tutorialPanel) {
 					GameObject inst = (GameObject)Instantiate(Resources.Load("Tiles/TutorialManager"), inGameHud.transform.position, inGameHud.transform.rotation);
-					tutorialPanel = (TutorialManager) inst.GetComponent<TutorialManager>();
+					tutorialPanel = inst.GetComponent<TutorialManager>();
 					inst.transform.parent = inGameHud.transform;
 				}
 				tutorialPanel.Reset();
