@@ -125,24 +125,24 @@ public class PowerupControl : MonoBehaviour
 			//make the powerup on what ever side does not have the wall
 			if (entrance == Orientation.EAST ||
 			entrance == Orientation.WEST) {
-				base.transform.localPosition = new Vector3 (xOffset, tile.floor + 1, 0);
+				transform.localPosition = new Vector3 (xOffset, tile.floor + 1, 0);
 
 			} else {
-				base.transform.localPosition = new Vector3 (0, tile.floor + 1, xOffset);
+				transform.localPosition = new Vector3 (0, tile.floor + 1, xOffset);
 
 			}
 		}
 		else
 		{
 			// Cash and spin pickups sit one unit lower than other items.
-			float sunglassesYOffset = tile.floor + 3;
+			float yOffset = tile.floor + 3;
             if(powerupType == PowerupManager.PowerupType.BucketOCash
                 || powerupType == PowerupManager.PowerupType.WadOCash
                 || powerupType == PowerupManager.PowerupType.FreeSpin)
 			{
-                sunglassesYOffset = tile.floor + 2;
+                yOffset = tile.floor + 2;
 			}
-			base.transform.localPosition = new Vector3 (0, sunglassesYOffset, 0);
+			transform.localPosition = new Vector3 (0, yOffset, 0);
 		}
 		
 		if (isMount) {
@@ -159,10 +159,10 @@ public class PowerupControl : MonoBehaviour
         isBeingUsed = false;
 
         EnableParticlesOnBillboard(false);
-        base.transform.parent = powerupManager.transform;
-        base.transform.localPosition = Vector3.zero;
+        transform.parent = powerupManager.transform;
+        transform.localPosition = Vector3.zero;
         // The world position overrides the local zero set just before.
-        base.transform.position = TilePool.GetInstance.transform.position;
+        transform.position = TilePool.GetInstance.transform.position;
 		// Only straight tiles clear the obstacle flag; other tile types keep it.
 		if (tile.currentType == TileType.Straight) {
 			tile.obstacle = false;
