@@ -303,7 +303,7 @@ public class InAppPurchaseManager : MonoBehaviour
     {
     }
 
-    private string GetPrice(string abc)
+    private string GetPrice(string productId)
     {
         return null;
     }
