@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Rules : Game
+public class RuleTests : Game
 {
 	[Fact]
 	public void BonusTiersRiseToTwentyOneHundredAndLightMeterIcons()

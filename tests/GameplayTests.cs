@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class Jobs : Game
+public class GameplayTests : Game
 {
 	[Fact]
 	public void StartShowsMenuCountsLaunchAndLogsAdSession()
